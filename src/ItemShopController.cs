@@ -1,0 +1,77 @@
+using System;
+using System.Linq;
+using System.Net.Mime;
+using DemoObserver;
+using UnityEngine;
+using UnityEngine.UI;
+
+
+/// <summary>
+/// Shows the shop items of one ItemType, ordered by star, and rebuilds when the tab changes.
+/// </summary>
+public class ItemShopController : MonoBehaviour
+{
+    public ItemData itemData;
+    public RectTransform content;
+    public GameObject item;
+
+    private  Action<object> A_OnChange;
+
+    private System.Collections.Generic.List<Item> itemInfors;
+    public ItemType type;
+    public ScrollViewController scroll;
+    public ScrollRect scrollRect;
+
+    private void Awake()
+    {
+        if (A_OnChange == null)
+        {
+            A_OnChange = new Action<object>(OnChange);
+            // Registered in Awake so tab-change events reach this object even while it is
+            // inactive.
+            this.RegisterListener(EventID.OnChangeItemShop, A_OnChange);
+        }
+        itemInfors = new System.Collections.Generic.List<Item>();
+        // Filters by the serialized type, then sorts by star ascending, so low-star items come
+        // first.
+        itemInfors = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
+       
+    }
+
+    void Start()
+    {
+        // Scroll layout is sized only here; a later OnChange with a different count keeps this
+        // size.
+        scroll.SetUpNewItems(itemInfors.Count);
+        ShowShop();
+    }
+
+
+    void OnChange(object obj)
+    {
+        // Resets scrolling to the left so a new category starts at its first item.
+        scrollRect.horizontalNormalizedPosition = 0f;
+        // The event payload must be an ItemType; any other type throws on this cast.
+        ItemType t = (ItemType) obj;
+        type = t;
+        itemInfors = new System.Collections.Generic.List<Item>();
+        itemInfors = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
+       
+        ShowShop();
+         
+    }
+
+    public void ShowShop()
+    {
+        ItemPooler.ins.SetInActiveall(PoolType.ShopItem);
+        Debug.Log(itemInfors.Count);
+        for (int i = 0; i < itemInfors.Count; i++)
+        {
+            GameObject a = ItemPooler.ins.GetObject(PoolType.ShopItem, content);
+            UIItem weaponItem = a.GetComponent<UIItem>();
+            // Passes the item's own index into itemData.data, not its position in the filtered
+            // list.
+            weaponItem.SetUp(itemInfors[i],itemInfors[i].index);
+        }
+    }
+}
