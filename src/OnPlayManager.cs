@@ -164,6 +164,7 @@ public class OnPlayManager : MonoBehaviour
 
         int phase = 0;
         lastAmount = percent;
+        bossHealthAmount = percent;
         // Phase is the first i for which percent >= 1-(i+1)*0.2. Any percent, including 0,
         // satisfies it by i = 4.
         for (int i = 0; i < 5; i++)

@@ -64,7 +64,7 @@ public class ShopManager : MonoBehaviour
 
     private void Awake()
     {
-        
+        ins = this;
         buyItemCoinBtn.onClick.AddListener(BuyItemCoin);
         buySkinCoinBtn.onClick.AddListener(BuySkinCoin);
         buySkinGemBtn.onClick.AddListener(BuySkinGem);
@@ -405,6 +405,7 @@ public class ShopManager : MonoBehaviour
             this.buySkinCoinBtn.gameObject.SetActive(false);
             this.buySkinGemBtn.gameObject.SetActive(false);
             this.currentEquip.gameObject.SetActive(true);
+            currentEquip.text = "Current Equipment";
         }
     }
     
@@ -516,5 +517,6 @@ public class ShopManager : MonoBehaviour
         this.buySkinCoinBtn.gameObject.SetActive(false);
         this.buySkinGemBtn.gameObject.SetActive(false);
         this.currentEquip.gameObject.SetActive(true);
+        currentEquip.text = "Current Equipment";
     }
 }

@@ -28,8 +28,7 @@ public class SkinItem : MonoBehaviour
         this.transform.name = index + "";
         icon.gameObject.SetActive(true);
         icon.sprite = weapon.icon;
-            // Compounds on every setup, so each ReshowSkinShop call grows the icon again.
-            icon.transform.localScale*= weapon.scaler;
+            icon.transform.localScale = Vector3.one*weapon.scaler;
         icon.SetNativeSize();
         box.sprite = ShopManager.ins.boxs[weapon.star];
         int condition = weapon.levelCondition;

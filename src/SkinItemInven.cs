@@ -20,8 +20,7 @@ public class SkinItemInven : MonoBehaviour
     {
         curIndex = index;
         icon.sprite = p.icon;
-        // Multiplies the current scale, so a pooled cell set up twice compounds the scaler.
-        icon.transform.localScale = icon.transform.localScale*p.scaler;
+        icon.transform.localScale = Vector3.one*p.scaler;
         icon.SetNativeSize();
         if (isEquip)
         {

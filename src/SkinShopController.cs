@@ -21,7 +21,7 @@ public class SkinShopController : MonoBehaviour
     public ScrollRect scroll;
     private List<SkinItem> items;
 
-    private void Awake()
+    private void OnEnable()
     {
         // Last instance to wake becomes the singleton.
         ins = this;
@@ -31,8 +31,8 @@ public class SkinShopController : MonoBehaviour
             this.RegisterListener(EventID.OnBuySkin, A_BuyItem);
         }
 
-        // items is always null on the first Awake, so cells are created here and never rebuilt
-        // twice.
+        // items is null only on the first enable, so cells are created once; later enables refresh
+        // them with the current campaign progress.
         if (items == null)
         {
             items = new List<SkinItem>();

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// A single stage button. It is locked until enough campaign levels have been passed.
 /// </summary>
-public class StageChildUI : MonoBehaviour
+public class StageUI : MonoBehaviour
 {
     public Button btnStage;
     public Text stageName;
