@@ -19,6 +19,8 @@ public class SkinTests : GameTest
         Game.SetSkinInfor(skins);
         Game.SetSkinIndex(2);
         Scene.Build();
+        Tap("shop");
+        Tap("home");
 
         Assert.Equal(new[] { "Steel Blade", "Wooden Sword", "Flame Saber" }, Inventory());
         var cells = Cells<SkinItemInven>(UIManager.ins.homePanel.GetComponent<SkinIventoryController>().content);
@@ -40,7 +42,7 @@ public class SkinTests : GameTest
         Tap("shop");
         Assert.False(Cell(1).lockIcon.gameObject.activeSelf);
         Assert.True(Cell(2).lockIcon.gameObject.activeSelf);
-        Assert.Equal(1f, Cell(1).icon.transform.localScale.x, 3);
+        Assert.Equal(1.1f, Cell(2).icon.transform.localScale.x, 3);
     }
 
     [Fact]
