@@ -19,6 +19,10 @@ public static class Program
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+            {
+                continue;
+            }
             try
             {
                 Run(words);
@@ -37,10 +41,8 @@ public static class Program
 
     private static void Run(string[] words)
     {
-        switch (words.Length > 0 ? words[0] : "")
+        switch (words[0])
         {
-            case "" when words.Length == 0:
-                break;
             case "tap" when words.Length == 2 || words.Length == 3:
                 Scene.Tap(words[1], words.Length == 3 ? int.Parse(words[2]) : 1);
                 break;
