@@ -4,8 +4,9 @@ using Xunit;
 
 public class SkinTests : GameTest
 {
-    private static string[] Inventory() => Cells<SkinItemInven>(UIManager.ins.homePanel.GetComponent<SkinIventoryController>().content)
-        .Select(c => c.icon.sprite.name).ToArray();
+    private static SkinItemInven[] InventoryCells() => Cells<SkinItemInven>(UIManager.ins.homePanel.GetComponent<SkinIventoryController>().content);
+
+    private static string[] Inventory() => InventoryCells().Select(c => c.icon.sprite.name).ToArray();
 
     private static SkinItem Cell(int skin) => SkinShopController.ins.content.GetChild(skin).GetComponent<SkinItem>();
 
@@ -23,7 +24,7 @@ public class SkinTests : GameTest
         Tap("home");
 
         Assert.Equal(new[] { "Steel Blade", "Wooden Sword", "Flame Saber" }, Inventory());
-        var cells = Cells<SkinItemInven>(UIManager.ins.homePanel.GetComponent<SkinIventoryController>().content);
+        var cells = InventoryCells();
         Assert.Equal(Color.cyan, cells[0].backGround.color);
         Assert.Equal(Color.white, cells[1].backGround.color);
         Assert.Equal(1.1f, cells[0].icon.transform.localScale.x, 3);
