@@ -40,8 +40,6 @@ public class ItemShopController : MonoBehaviour
 
     void Start()
     {
-        // Scroll layout is sized only here; a later OnChange with a different count keeps this
-        // size.
         scroll.SetUpNewItems(itemInfors.Count);
         ShowShop();
     }
@@ -56,7 +54,7 @@ public class ItemShopController : MonoBehaviour
         type = t;
         itemInfors = new System.Collections.Generic.List<Item>();
         itemInfors = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
-       
+        scroll.SetUpNewItems(itemInfors.Count);
         ShowShop();
          
     }

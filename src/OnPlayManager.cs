@@ -105,6 +105,7 @@ public class OnPlayManager : MonoBehaviour
             count--;
             timeCountDown.text = count.ToString();
         }
+        isLose = true;
         switch (GameController.ins.mode)
         {
             case GameMode.Campaign:
@@ -112,9 +113,11 @@ public class OnPlayManager : MonoBehaviour
                 break;
             case GameMode.Survival:
                 this.PostEvent(EventID.OnSurvivalLose);
+                this.PostEvent(EventID.OnEndGame);
                 break;
             case GameMode.BossMode:
                 this.PostEvent(EventID.OnBossModeLose);
+                this.PostEvent(EventID.OnEndGame);
                 break;
             default:
                 throw new ArgumentOutOfRangeException();
@@ -257,12 +260,15 @@ public class OnPlayManager : MonoBehaviour
             switch (GameController.ins.mode)
             {
                 case GameMode.Campaign:
+                    isWin = true;
                     this.PostEvent(EventID.OnCampaignModeWin);
                     break;
                 case GameMode.Survival:
+                    isWin = true;
                     this.PostEvent(EventID.OnSurvivalWin);
                     break;
                 case GameMode.BossMode:
+                    isWin = true;
                     this.PostEvent(EventID.OnBossModeWin);
                     this.PostEvent(EventID.OnEndGame);
                     break;
@@ -350,11 +356,11 @@ public class OnPlayManager : MonoBehaviour
                 break;
             case CharacterType.Boss:
                 StartCoroutine(BossHealthControl(amount,CharacterType.Boss));
+                lastAmount = amount;
                 break;
             default:
                 break;
         }
-        lastAmount = amount;
     }
 
     public float GetPercentHealth()

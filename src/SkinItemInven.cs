@@ -24,9 +24,12 @@ public class SkinItemInven : MonoBehaviour
         icon.SetNativeSize();
         if (isEquip)
         {
-            // Only the equipped skin is tinted; a reused pooled cell keeps whatever colour it had
-            // before.
+            // Only the equipped skin is tinted; a reused pooled cell goes back to white.
             backGround.color = Color.cyan;
+        }
+        else
+        {
+            backGround.color = Color.white;
         }
 
     }

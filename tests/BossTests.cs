@@ -1,3 +1,4 @@
+using DemoObserver;
 using Xunit;
 
 public class BossTests : GameTest
@@ -49,6 +50,9 @@ public class BossTests : GameTest
         Assert.Equal(78, Game.GetCoin());
         Assert.Equal(LevelType.Pass, Game.BossInfor.data[0].lvType);
         Assert.Equal(LevelType.Active, Game.BossInfor.data[1].lvType);
+        var wins = Posts(EventID.OnBossModeWin);
+        Hit(CharacterType.Boss, 0);
+        Assert.Equal(0, wins[0]);
 
         Tap("rewardVideoBtn");
         Assert.Equal(156, Game.GetCoin());

@@ -1,4 +1,5 @@
 using System.Linq;
+using DemoObserver;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,14 @@ public abstract class GameTest
     /// <summary>Mission, prize, perfect, first strike and max combo as a result screen shows them.</summary>
     protected static string Figures(dynamic screen) => string.Join(" ", (string)screen.missionText.text, (string)screen.prizeText.text,
         (string)screen.perfectText.text, (string)screen.firstStrikeText.text, (string)screen.maxComboText.text);
+
+    /// <summary>Counts the posts of an event from now on, in the first entry.</summary>
+    protected static int[] Posts(EventID id)
+    {
+        var posts = new int[1];
+        EventDispatcher.Instance.RegisterListener(id, param => posts[0]++);
+        return posts;
+    }
 
     protected static void PlayLevel(int level, int stage = 1)
     {

@@ -31,8 +31,10 @@ public class ShopTests : GameTest
     [Fact]
     public void EachItemTabListsOnlyItsTypeLowestStarFirst()
     {
+        Game.itemData.data[1].type = ItemType.Ring;
         Tap("shop");
         var shop = ShopManager.ins;
+        var scroll = shop.itemShop.GetComponent<ItemShopController>().scroll;
         var tabs = new[]
         {
             ("showRingBtn", ItemType.Ring, shop.showRingBtn, shop.ringIcon), ("showWeaponbtn", ItemType.Weapon, shop.showWeaponbtn, shop.weaponIcon),
@@ -46,6 +48,7 @@ public class ShopTests : GameTest
             Assert.Equal(icon, shop.titleIcon.sprite);
             var expected = Game.itemData.data.Where(i => i.type == type).OrderBy(i => i.star).Select(i => i.itemName);
             Assert.Equal(expected, ItemCells().Select(c => c.itemName.text));
+            Assert.Equal(expected.Count() * scroll.cellWidth, scroll.GetComponent<RectTransform>().sizeDelta.x);
         }
     }
 

@@ -1,3 +1,4 @@
+using DemoObserver;
 using Xunit;
 
 public class SurvivalTests : GameTest
@@ -34,7 +35,10 @@ public class SurvivalTests : GameTest
         Assert.Equal(0, SurvivalController.ins.curIndex);
         Hit(CharacterType.Enemy, 0);
         Hit(CharacterType.Enemy, 0);
+        var (losses, ends) = (Posts(EventID.OnSurvivalLose), Posts(EventID.OnEndGame));
         Scene.Wait(99);
+        Hit(CharacterType.Player, 0);
+        Assert.Equal((1, 1), (losses[0], ends[0]));
         Assert.Equal("0", OnSurvivalLose.ins.prizeText.text);
         Assert.Equal(3, Game.GetMaxSurvivalLevelPass());
 
