@@ -144,7 +144,7 @@ public class GameManager : MonoBehaviour
 
     public void SetItemInfor(List<ItemInfor> items) { Store("ItemInfors", items); }
     public int GetMaxID() { return PlayerPrefs.GetInt("MaxID", -1); }
-    public void SetaMaxID(int id) { PlayerPrefs.SetInt("MaxID", id); }
+    public void SetMaxID(int id) { PlayerPrefs.SetInt("MaxID", id); }
 
     public int GetWeaponIndex() { return PlayerPrefs.GetInt("WeaponIndex", -1); }
     public void SetWeaponIndex(int id) { PlayerPrefs.SetInt("WeaponIndex", id); }

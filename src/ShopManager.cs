@@ -351,7 +351,7 @@ public class ShopManager : MonoBehaviour
                 ii.upgradeCount = 1;
                 ii.id = maxId + 1;
                 // Pre-increment keeps the stored max id equal to the id just given out.
-                GameManager.ins.SetaMaxID(++maxId);
+                GameManager.ins.SetMaxID(++maxId);
                 items.Add(ii);
                 GameManager.ins.SetItemInfor(items);
                 
@@ -366,7 +366,7 @@ public class ShopManager : MonoBehaviour
                 ii.itemType = itemType;
                 ii.upgradeCount = 1;
                 ii.id = maxId + 1;
-                GameManager.ins.SetaMaxID(++maxId);
+                GameManager.ins.SetMaxID(++maxId);
                 items.Add(ii);
                 GameManager.ins.SetItemInfor(items);
                 this.PostEvent(EventID.OnBuyItem, itemType);
