@@ -17,7 +17,7 @@ public class ItemShopController : MonoBehaviour
 
     private  Action<object> A_OnChange;
 
-    private System.Collections.Generic.List<Item> itemInfors;
+    private System.Collections.Generic.List<Item> items;
     public ItemType type;
     public ScrollViewController scroll;
     public ScrollRect scrollRect;
@@ -31,16 +31,16 @@ public class ItemShopController : MonoBehaviour
             // inactive.
             this.RegisterListener(EventID.OnChangeItemShop, A_OnChange);
         }
-        itemInfors = new System.Collections.Generic.List<Item>();
+        items = new System.Collections.Generic.List<Item>();
         // Filters by the serialized type, then sorts by star ascending, so low-star items come
         // first.
-        itemInfors = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
+        items = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
        
     }
 
     void Start()
     {
-        scroll.SetUpNewItems(itemInfors.Count);
+        scroll.SetUpNewItems(items.Count);
         ShowShop();
     }
 
@@ -52,9 +52,9 @@ public class ItemShopController : MonoBehaviour
         // The event payload must be an ItemType; any other type throws on this cast.
         ItemType t = (ItemType) obj;
         type = t;
-        itemInfors = new System.Collections.Generic.List<Item>();
-        itemInfors = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
-        scroll.SetUpNewItems(itemInfors.Count);
+        items = new System.Collections.Generic.List<Item>();
+        items = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
+        scroll.SetUpNewItems(items.Count);
         ShowShop();
          
     }
@@ -62,14 +62,14 @@ public class ItemShopController : MonoBehaviour
     public void ShowShop()
     {
         ItemPooler.ins.SetInActiveall(PoolType.ShopItem);
-        Debug.Log(itemInfors.Count);
-        for (int i = 0; i < itemInfors.Count; i++)
+        Debug.Log(items.Count);
+        for (int i = 0; i < items.Count; i++)
         {
-            GameObject a = ItemPooler.ins.GetObject(PoolType.ShopItem, content);
-            UIItem weaponItem = a.GetComponent<UIItem>();
+            GameObject cell = ItemPooler.ins.GetObject(PoolType.ShopItem, content);
+            UIItem uiItem = cell.GetComponent<UIItem>();
             // Passes the item's own index into itemData.data, not its position in the filtered
             // list.
-            weaponItem.SetUp(itemInfors[i],itemInfors[i].index);
+            uiItem.SetUp(items[i],items[i].index);
         }
     }
 }

@@ -52,14 +52,14 @@ public class OnPlayManager : MonoBehaviour
         SetDefaults();
         SetDefaultHealthBar();
         backGround.SetActive(true);
-        var data =
+        var curIndex =
             GameController.ins.mode == GameMode.Campaign
                 ? CampaignController.ins.curIndex
                 : (GameController.ins.mode == GameMode.Survival
                     ? SurvivalController.ins.curIndex
                     : BossModeController.ins.curIndex);
         // Enemy skins are indexed modulo 20, so levels beyond 20 reuse the same 20 avatars.
-        int index = data%20;
+        int index = curIndex%20;
         enemyAvatar.sprite = GameManager.ins.config.enemySkins[index].icon;
         enemyAvatar.SetNativeSize();
         switch (GameController.ins.mode)
@@ -307,8 +307,8 @@ public class OnPlayManager : MonoBehaviour
         while (i < 1)
         {
             i += Time.deltaTime*4f;
-            var b = Mathf.SmoothStep(curAmount, amount, Mathf.Clamp(i, 0, 1));
-            SetBossHealth(b);
+            var percent = Mathf.SmoothStep(curAmount, amount, Mathf.Clamp(i, 0, 1));
+            SetBossHealth(percent);
             yield return null;
         }
         bossHealthAmount = amount;

@@ -153,16 +153,16 @@ public class ShopManager : MonoBehaviour
 
     void ShowButton(Button btnShow)
     {
-        RectTransform a = btnShow.GetComponent<RectTransform>();
+        RectTransform rect = btnShow.GetComponent<RectTransform>();
         // Selected tab sits at y -185 at full scale; unselected tabs sit at -170 at 0.8 scale.
-        a.anchoredPosition = new Vector2(a.anchoredPosition.x,-185);
-        a.localScale = Vector3.one;
+        rect.anchoredPosition = new Vector2(rect.anchoredPosition.x,-185);
+        rect.localScale = Vector3.one;
     }   
     void HideButton(Button btnHide)
     {
-        RectTransform a = btnHide.GetComponent<RectTransform>();
-        a.anchoredPosition = new Vector2(a.anchoredPosition.x,-170);
-        a.localScale = Vector3.one*.8f;
+        RectTransform rect = btnHide.GetComponent<RectTransform>();
+        rect.anchoredPosition = new Vector2(rect.anchoredPosition.x,-170);
+        rect.localScale = Vector3.one*.8f;
     }
     void ShowWhenPress(Button btn)
     {
@@ -286,12 +286,12 @@ public class ShopManager : MonoBehaviour
         int newIndex = -1;
         int maxId = GameManager.ins.GetMaxID();
         List<ItemInfor> items = GameManager.ins.itemInfors;
-        Item t = GameManager.ins.itemData.data[curItemIndex];
+        Item item = GameManager.ins.itemData.data[curItemIndex];
         int coin = GameManager.ins.GetCoin();
         // Not enough coin makes the button do nothing.
-        if (coin >= t.upgradeCost[0])
+        if (coin >= item.upgradeCost[0])
         {
-            coin -= t.upgradeCost[0];
+            coin -= item.upgradeCost[0];
             GameManager.ins.SetCoin(coin);
             UIManager.ins.ChangeCoin(coin);
             switch (itemType)
@@ -344,15 +344,15 @@ public class ShopManager : MonoBehaviour
             // as equipped.
             if (newIndex!=-1)
             {
-                ItemInfor ii = new ItemInfor();
-                ii.state = EquipmentState.UnLock;
-                ii.index = curItemIndex;
-                ii.itemType = itemType;
-                ii.upgradeCount = 1;
-                ii.id = maxId + 1;
+                ItemInfor newItem = new ItemInfor();
+                newItem.state = EquipmentState.UnLock;
+                newItem.index = curItemIndex;
+                newItem.itemType = itemType;
+                newItem.upgradeCount = 1;
+                newItem.id = maxId + 1;
                 // Pre-increment keeps the stored max id equal to the id just given out.
                 GameManager.ins.SetMaxID(++maxId);
-                items.Add(ii);
+                items.Add(newItem);
                 GameManager.ins.SetItemInfor(items);
                 
               
@@ -360,14 +360,14 @@ public class ShopManager : MonoBehaviour
             }
             else
             {
-                ItemInfor ii = new ItemInfor();
-                ii.state = EquipmentState.Equip;
-                ii.index = curItemIndex;
-                ii.itemType = itemType;
-                ii.upgradeCount = 1;
-                ii.id = maxId + 1;
+                ItemInfor newItem = new ItemInfor();
+                newItem.state = EquipmentState.Equip;
+                newItem.index = curItemIndex;
+                newItem.itemType = itemType;
+                newItem.upgradeCount = 1;
+                newItem.id = maxId + 1;
                 GameManager.ins.SetMaxID(++maxId);
-                items.Add(ii);
+                items.Add(newItem);
                 GameManager.ins.SetItemInfor(items);
                 this.PostEvent(EventID.OnBuyItem, itemType);
             }
@@ -416,12 +416,12 @@ public class ShopManager : MonoBehaviour
     public void BuySkinGem()
     {
         Weapon skin = GameManager.ins.weaponData.weaponDatas[curSkinIndex];
-        int Gem = GameManager.ins.GetGem();
-        if (Gem >= skin.buyCost/10)
+        int gem = GameManager.ins.GetGem();
+        if (gem >= skin.buyCost/10)
         {
-            Gem -= skin.buyCost/10;
-            GameManager.ins.SetGem(Gem);
-            UIManager.ins.ChangeGem(Gem);
+            gem -= skin.buyCost/10;
+            GameManager.ins.SetGem(gem);
+            UIManager.ins.ChangeGem(gem);
             
             List<SkinInfor> skinInfors = GameManager.ins.skinInfors;
             int index = GameManager.ins.GetSkinIndex();

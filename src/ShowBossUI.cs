@@ -31,14 +31,14 @@ public class ShowBossUI : MonoBehaviour
 
     private void ContinueBoss()
     {
-        ManagerAds.Ins.ShowRewardedVideo(OnCompelete);
+        ManagerAds.Ins.ShowRewardedVideo(OnComplete);
     }
 
     /// <summary>
     /// Resuming a boss fight needs a completed ad and saved progress. When percent is 0 there is
     /// nothing to resume, and nothing happens.
     /// </summary>
-    private void OnCompelete(bool success)
+    private void OnComplete(bool success)
     {
         if (success)
         {

@@ -36,11 +36,11 @@ public class ShowStage : MonoBehaviour
         {
             for (int i = 0; i < size; i++)
             { 
-                GameObject g = Instantiate(prefab, content);              
-                StageUI SC = g.GetComponent<StageUI>();
+                GameObject stageObject = Instantiate(prefab, content);              
+                StageUI stage = stageObject.GetComponent<StageUI>();
                 // Stage numbers start at 1. SetUp converts them to 0-based indices.
-                SC.SetUp(i + 1);
-                items.Add(SC);
+                stage.SetUp(i + 1);
+                items.Add(stage);
             }
         }
         else

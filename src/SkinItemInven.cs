@@ -16,11 +16,11 @@ public class SkinItemInven : MonoBehaviour
     public int curIndex;
     private int clickCount = 0;
 
-    internal void SetUp(Weapon p,int index,bool isEquip,bool isSkin = false)
+    internal void SetUp(Weapon weapon,int index,bool isEquip,bool isSkin = false)
     {
         curIndex = index;
-        icon.sprite = p.icon;
-        icon.transform.localScale = Vector3.one*p.scaler;
+        icon.sprite = weapon.icon;
+        icon.transform.localScale = Vector3.one*weapon.scaler;
         icon.SetNativeSize();
         if (isEquip)
         {

@@ -39,11 +39,11 @@ public class SkinIventoryController : MonoBehaviour
         List<SkinInfor> skinInfors = GameManager.ins.skinInfors;
         int skinIndex = GameManager.ins.GetSkinIndex();
         SkinInfor skinData = skinInfors[skinIndex];
-        GameObject a = ItemPooler.ins.GetObject(PoolType.InvenSkin,content);
-        SkinItemInven weaponItem = a.GetComponent<SkinItemInven>();
+        GameObject cell = ItemPooler.ins.GetObject(PoolType.InvenSkin,content);
+        SkinItemInven equippedItem = cell.GetComponent<SkinItemInven>();
         // skinInfors and weaponDatas are indexed in step, so both lists must have the same order
         // and length.
-        weaponItem.SetUp(data.weaponDatas[skinIndex],skinIndex, true);
+        equippedItem.SetUp(data.weaponDatas[skinIndex],skinIndex, true);
         for (int i = 0; i < skinInfors.Count; i++)
         {
             // Skips the equipped skin, already added above, and any skin still locked.
@@ -51,8 +51,8 @@ public class SkinIventoryController : MonoBehaviour
             {
                 continue;
             }
-            GameObject t = ItemPooler.ins.GetObject(PoolType.InvenSkin,content);
-            SkinItemInven item = t.GetComponent<SkinItemInven>();
+            GameObject otherCell = ItemPooler.ins.GetObject(PoolType.InvenSkin,content);
+            SkinItemInven item = otherCell.GetComponent<SkinItemInven>();
             item.SetUp(data.weaponDatas[i],i,false);
         }
     }

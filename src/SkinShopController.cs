@@ -58,8 +58,8 @@ public class SkinShopController : MonoBehaviour
         {
             
             // Cells are instantiated, not pooled; calling this again appends a duplicate set.
-            var t = GameObject.Instantiate(SkinItem,content);
-            var item = t.GetComponent<SkinItem>();
+            var cell = GameObject.Instantiate(SkinItem,content);
+            var item = cell.GetComponent<SkinItem>();
             item.SetupWeapon(skins[i],i);
             items.Add(item);
         }

@@ -29,8 +29,8 @@ public class StageUI : MonoBehaviour
         int maxCampaignLevel = GameManager.ins.GetMaxCampaignLevelPass();
         // The highest unlocked stage, counting from 1, with 20 levels per stage. For example, a
         // max pass of 18 gives 19/20+1 = 1, and a max pass of 19 gives 20/20+1 = 2.
-        int premissionStage = (maxCampaignLevel + 1)/20 + 1;
-        if (index > premissionStage)
+        int permissionStage = (maxCampaignLevel + 1)/20 + 1;
+        if (index > permissionStage)
         {
             lockIcon.gameObject.SetActive(true);
             frame.sprite = ShowStage.ins.lockFrame;
