@@ -1,6 +1,6 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
-using System.Net.Mime;
 using DemoObserver;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,7 +17,7 @@ public class ItemShopController : MonoBehaviour
 
     private  Action<object> A_OnChange;
 
-    private System.Collections.Generic.List<Item> items;
+    private List<Item> items;
     public ItemType type;
     public ScrollViewController scroll;
     public ScrollRect scrollRect;
@@ -26,15 +26,14 @@ public class ItemShopController : MonoBehaviour
     {
         if (A_OnChange == null)
         {
-            A_OnChange = new Action<object>(OnChange);
+            A_OnChange = OnChange;
             // Registered in Awake so tab-change events reach this object even while it is
             // inactive.
             this.RegisterListener(EventID.OnChangeItemShop, A_OnChange);
         }
-        items = new System.Collections.Generic.List<Item>();
         // Filters by the serialized type, then sorts by star ascending, so low-star items come
         // first.
-        items = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
+        items = itemData.data.Where(s => s.type == type).OrderBy(s=>s.star).ToList();
        
     }
 
@@ -50,10 +49,8 @@ public class ItemShopController : MonoBehaviour
         // Resets scrolling to the left so a new category starts at its first item.
         scrollRect.horizontalNormalizedPosition = 0f;
         // The event payload must be an ItemType; any other type throws on this cast.
-        ItemType t = (ItemType) obj;
-        type = t;
-        items = new System.Collections.Generic.List<Item>();
-        items = itemData.data.Where(s => s.type == type).ToList().OrderBy(s=>s.star).ToList();
+        type = (ItemType) obj;
+        items = itemData.data.Where(s => s.type == type).OrderBy(s=>s.star).ToList();
         scroll.SetUpNewItems(items.Count);
         ShowShop();
          

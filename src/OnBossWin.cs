@@ -84,8 +84,7 @@ public class OnBossWin : MonoBehaviour
     private void OnWinAll()
     {
         GameManager.ins.Win10AllMode++;
-        var prize = total;
-        var newCoin = GameManager.ins.GetCoin() + prize;
+        var newCoin = GameManager.ins.GetCoin() + total;
         GameManager.ins.SetCoin(newCoin);
         UIManager.ins.ChangeCoin(newCoin);
     }
@@ -103,8 +102,7 @@ public class OnBossWin : MonoBehaviour
     {
         if (success)
         {
-            var prize = total;
-            var newCoin = GameManager.ins.GetCoin() + prize;
+            var newCoin = GameManager.ins.GetCoin() + total;
             GameManager.ins.SetCoin(newCoin);
             UIManager.ins.ChangeCoin(newCoin);
             gameObject.SetActive(false);

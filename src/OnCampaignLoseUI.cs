@@ -61,8 +61,7 @@ public class OnCampaignLoseUI : MonoBehaviour
     /// </summary>
     private void OnLoseAll()
     {
-        var prize = total;
-        var newCoin = GameManager.ins.GetCoin() + prize;
+        var newCoin = GameManager.ins.GetCoin() + total;
         GameManager.ins.SetCoin(newCoin);
     }
 
@@ -76,7 +75,6 @@ public class OnCampaignLoseUI : MonoBehaviour
     private void Ok()
     {
         AudioManager.instance.StopAudio();
-        gameObject.SetActive(false);
         gameObject.SetActive(false);
         MultiTarget.ins.HideBG();
         UIManager.ins.ShowHomePage();

@@ -99,8 +99,7 @@ public class OnCampaignWinUI : MonoBehaviour
             star = 3;
             GameManager.ins.WinCampaignAndGet3Star++;
         }
-        var prize = total;
-        var newCoin = GameManager.ins.GetCoin() + prize;
+        var newCoin = GameManager.ins.GetCoin() + total;
         GameManager.ins.SetCoin(newCoin);
         UIManager.ins.ChangeCoin(newCoin);
         // This is checked again before SetMaxCampaignLevelPass, so the first-clear branch runs
@@ -145,8 +144,7 @@ public class OnCampaignWinUI : MonoBehaviour
     {
         if (success)
         {
-            var prize = total;
-            var newCoin = GameManager.ins.GetCoin() + prize;
+            var newCoin = GameManager.ins.GetCoin() + total;
             GameManager.ins.SetCoin(newCoin);
             UIManager.ins.ChangeCoin(newCoin);
             gameObject.SetActive(false);

@@ -84,8 +84,7 @@ public class OnSurvivalLose : MonoBehaviour
 
     private void OnLoseAll()
     {
-        var prize = total;
-        var newCoin = GameManager.ins.GetCoin() + prize;
+        var newCoin = GameManager.ins.GetCoin() + total;
         GameManager.ins.SetCoin(newCoin);
         UIManager.ins.ChangeCoin(newCoin);
     }

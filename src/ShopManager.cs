@@ -478,9 +478,9 @@ public class ShopManager : MonoBehaviour
                     this.currentEquip.gameObject.SetActive(false);
                     // The displayed gem price truncates the same way as the charge, e.g. 1259
                     // shows 125.
-                    float a = skinData.weaponDatas[index].buyCost;
-                    skinCostTxt.text = a+"";
-                    skinGemCostTxt.text = (int)(a / 10f)+"";
+                    int cost = skinData.weaponDatas[index].buyCost;
+                    skinCostTxt.text = cost+"";
+                    skinGemCostTxt.text = cost / 10+"";
                     break;
                 default:
                     break;

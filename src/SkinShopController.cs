@@ -27,7 +27,7 @@ public class SkinShopController : MonoBehaviour
         ins = this;
         if (A_BuyItem == null)
         {
-            A_BuyItem = new Action<object>(BuyItem);
+            A_BuyItem = BuyItem;
             this.RegisterListener(EventID.OnBuySkin, A_BuyItem);
         }
 
